@@ -53,7 +53,7 @@ public static class Layout
 			level.m_speedMin = 2 + i;
 			level.m_speedMax = 3 + i;
 			level.m_detectionSpeed = 4 + i;
-			level.m_detectionSprite = AddDetectionRadius(levelObj, enemy, 2).m_sprite;
+			level.m_detectionSprite = AddDetectionRadius(levelObj, enemy, 3).m_sprite;
 			level.m_passiveEffects = Child(levelObj, "PassiveEffects");
 			level.m_aggressiveEffects = Child(levelObj, "AggressiveEffects");
 

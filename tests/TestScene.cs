@@ -54,6 +54,6 @@ public static class TestScene
 
 	public static void AssertClose(Vector3 a_expected, Vector3 a_actual)
 	{
-		Assert.True((a_expected - a_actual).magnitude < 0.001f, a_expected.x + "," + a_expected.y + "," + a_expected.z + " != " + a_actual.x + "," + a_actual.y + "," + a_actual.z);
+		Assert.True((a_expected - a_actual).magnitude < 0.001f);
 	}
 }

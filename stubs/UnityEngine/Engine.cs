@@ -27,7 +27,6 @@ namespace UnityEngine
 			Time.deltaTime = a_deltaTime;
 			Time.time += a_deltaTime;
 
-			List<CircleCollider2D> colliders = new List<CircleCollider2D>();
 			foreach(Component component in Components())
 			{
 				if(component is MonoBehaviour && Runs(component))
@@ -35,6 +34,8 @@ namespace UnityEngine
 					Send(component, "Update");
 				}
 			}
+
+			List<CircleCollider2D> colliders = new List<CircleCollider2D>();
 			foreach(Component component in Components())
 			{
 				if(component is CircleCollider2D && Runs(component))
