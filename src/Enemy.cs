@@ -113,12 +113,12 @@ public class Enemy : Actor
 			// before it is culled.
 			if(!Game.Instance.IsWithinWorldBounds(transform.position, new Vector2(1f, 1f)) && ActiveTime > m_activeTimeThreshold)
 			{
-				TurnOff(true);
+				TurnOff(true, true);
 			}
 		}
 		else if(UIMainMenu.Instance && !UIMainMenu.Instance.IsWithinWorldBounds(transform.position, new Vector2(1f, 1f)) && ActiveTime > m_activeTimeThreshold)
 		{
-			TurnOff(true);
+			TurnOff(true, true);
 		}
 	}
 

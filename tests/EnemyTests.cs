@@ -34,11 +34,11 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Culling_WaitsForTwoSecondsAlive()
+	public void Culling_WaitsForTwoSecondsAliveAndCountsNoKill()
 	{
 		GameObject root = TestScene.Load();
 		TestScene.AddGame(root);
-		Enemy enemy = Layout.AddEnemy(root, 1);
+		Enemy enemy = Layout.AddEnemy(root, 2);
 		root.SetActive(true);
 
 		enemy.TurnOn();
@@ -47,6 +47,7 @@ public class EnemyTests
 		Assert.True(enemy.IsActive);
 		TestScene.Run(0.2f);
 		Assert.False(enemy.IsActive);
+		Assert.Equal(0, enemy.m_currentLevel);
 	}
 
 	[Fact]
