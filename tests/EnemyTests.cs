@@ -38,7 +38,7 @@ public class EnemyTests
 	{
 		GameObject root = TestScene.Load();
 		TestScene.AddGame(root);
-		Enemy enemy = Layout.AddEnemy(root, 2);
+		Enemy enemy = Layout.AddEnemy(root, 1);
 		root.SetActive(true);
 
 		enemy.TurnOn();
